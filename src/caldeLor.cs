@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Microsoft.VisualBasic;
-using Encryption;
 using System.Data.OleDb;
 using System.Security.Cryptography;
 using MySql.Data.MySqlClient;
@@ -259,9 +258,8 @@ namespace caldeLor
 
                     try
                     {
-                        // FileMode.Open requires the file to exist already; a missing file throws
-                        // "Invalid file".
-                        System.IO.FileStream fs = System.IO.File.Open(filename, System.IO.FileMode.Open);
+                        // FileMode.Create makes the file, or truncates one that exists.
+                        System.IO.FileStream fs = System.IO.File.Open(filename, System.IO.FileMode.Create);
                         fs.Write(byteArray, 0, byteArray.Length);
                         fs.Close();
                     }

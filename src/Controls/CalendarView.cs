@@ -490,7 +490,10 @@ namespace caldeLor.Controls
 		{ 
 			// Setup scaled rectangle to draw text.
 			rect.X += m_FieldIndent + HourLabelWidth;
-			// With the default HeaderHeight of 0 the clip is empty and no headers appear.
+			// With the default HeaderHeight of 0 no headers appear. Under 2 pixels the lower half
+			// below is empty, which a gradient brush cannot fill, so nothing is drawn.
+			if (HeaderHeight < 2)
+				return;
 			rect.Height = HeaderHeight;
 
 			g.SetClip(rect);

@@ -75,9 +75,7 @@ namespace caldeLor.Security {
     #region " Properties "
 
     public IIdentity Identity {
-      // Throws InvalidCastException when the stored identity is not a cIdentity, which the
-      // three-argument constructor allows.
-      get { return (cIdentity)_identity; }
+      get { return _identity; }
     }
 
     /// <summary>
