@@ -61,13 +61,12 @@ namespace Example
             steps.Controls.Add(buttons);
 
             TreePages pages = new TreePages();
-            string[] titles = { "Calendar", "TIFF", "List", "Navigator" };
+            string[] titles = { "CalendarView", "TiffViewer", "ListViewEx", "Navigator" };
             Control[] controls = { calendar, viewer, list, steps };
             for (int i = 0; i < titles.Length; i++)
             {
                 WizardPage page = new WizardPage();
                 page.Title = titles[i];
-                page.Description = controls[i].GetType().Name;
                 // The standard page paints its header in the top 64 pixels.
                 page.Padding = new Padding(0, 64, 0, 0);
                 controls[i].Dock = DockStyle.Fill;
