@@ -21,7 +21,13 @@ namespace caldeLor
 			public string ConnectionString
 			{
 				get { return m_ConnStr; }
-				set { m_ConnStr = value; }
+				set
+				{
+					m_ConnStr = value;
+					// The command's connection follows, so a string set here is the one used.
+					if (myCmd != null)
+						myCmd.Connection.ConnectionString = value;
+				}
 			}
 
 			/// <summary>
@@ -29,10 +35,11 @@ namespace caldeLor
 			/// </summary>
 			public MySQLAdapter()
 			{
-				// This constructor creates no command, so InsertReturnKey and Update need the
-				// constructor that takes a connection string.
+				// The connection string must be set through ConnectionString before InsertReturnKey
+				// or Update.
 				this.ConnectionString = "Default";
-				
+				myCmd = new MySqlCommand();
+				myCmd.Connection = new MySqlConnection();
 			}
 
 			/// <summary>
@@ -117,7 +124,7 @@ namespace caldeLor
 				// empty can also mean unreadable.
 				try
 				{
-					fileStream = System.IO.File.Open(path, FileMode.Open);
+					fileStream = System.IO.File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				}
 				catch (Exception)
 				{
@@ -127,9 +134,18 @@ namespace caldeLor
 				if (fileStream != null)
 				{
 					byte[] fileContent = new byte[fileStream.Length];
-					// The length is cast to int, which limits this to files under 2 GB.
-					fileStream.Read(fileContent, 0, (int)fileStream.Length);
-                    fileStream.Dispose();
+					try
+					{
+						// The length is cast to int, which limits this to files under 2 GB. A read
+						// may return fewer bytes than asked for, so it repeats until the end.
+						int offset = 0, count;
+						while (offset < fileContent.Length && (count = fileStream.Read(fileContent, offset, (int)fileStream.Length - offset)) > 0)
+							offset += count;
+					}
+					finally
+					{
+						fileStream.Dispose();
+					}
 					return fileContent;
                 }
                 else
@@ -214,7 +230,7 @@ namespace caldeLor
 						// Data that cannot be decoded as an image is reported as "Invalid file".
 						throw new Exception("Invalid file");
 					}
-                    ms.Dispose();
+                    // Image.FromStream needs its stream open for the image's lifetime.
                     return im;
 
 				}
@@ -241,7 +257,7 @@ namespace caldeLor
                         ms.Dispose();
 						throw new Exception("Invalid file");
 					}
-                    ms.Dispose();
+                    // Image.FromStream needs its stream open for the image's lifetime.
                     return im;
 
 				}
@@ -259,9 +275,10 @@ namespace caldeLor
                     try
                     {
                         // FileMode.Create makes the file, or truncates one that exists.
-                        System.IO.FileStream fs = System.IO.File.Open(filename, System.IO.FileMode.Create);
-                        fs.Write(byteArray, 0, byteArray.Length);
-                        fs.Close();
+                        using (System.IO.FileStream fs = System.IO.File.Open(filename, System.IO.FileMode.Create))
+                        {
+                            fs.Write(byteArray, 0, byteArray.Length);
+                        }
                     }
                     catch
                     {

@@ -49,6 +49,10 @@ namespace caldeLor.Tests
             Assert.True(second > first);
             Assert.Equal(2, adapter.Update("UPDATE adapter_test SET name = 'new' WHERE id IN (" + first + ", " + second + ")"));
             Assert.Equal(0, adapter.Update("DELETE FROM adapter_test WHERE id > " + second));
+
+            MySQLAdapter later = new MySQLAdapter();
+            later.ConnectionString = connection;
+            Assert.True(later.InsertReturnKey("INSERT INTO adapter_test (name) VALUES ('three')") > second);
         }
 
         [Fact]
@@ -78,6 +82,12 @@ namespace caldeLor.Tests
         {
             string path = PngFile();
             Assert.Equal(File.ReadAllBytes(path), new FileUpload().Upload(path));
+            // Another reader that shares only reading does not stop it.
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal(File.ReadAllBytes(path), new FileUpload().Upload(path));
+                Assert.Equal(File.ReadAllBytes(path), FileDB.FileToByte(path));
+            }
         }
 
         [Fact]

@@ -14,11 +14,14 @@ namespace caldeLor.Database
         /// </summary>
         public byte[] Upload(string path)
         {
-            using (FileStream f = File.Open(path, FileMode.Open))
+            using (FileStream f = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (BufferedStream b = new BufferedStream(f))
             {
                 byte[] Bytes = new byte[b.Length];
-                b.Read(Bytes, 0, (int)Bytes.Length);
+                // A read may return fewer bytes than asked for, so it repeats until the end.
+                int offset = 0, count;
+                while (offset < Bytes.Length && (count = b.Read(Bytes, offset, Bytes.Length - offset)) > 0)
+                    offset += count;
 
                 return Bytes;
             }
