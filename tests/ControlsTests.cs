@@ -16,6 +16,11 @@ namespace caldeLor.Tests
             {
                 OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
             }
+
+            public void WheelDown()
+            {
+                OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, 250, 50, -120));
+            }
         }
 
         private class ClickableListView : ListViewEx
@@ -84,6 +89,22 @@ namespace caldeLor.Tests
                 calendar.ClickAt(250, 70);
                 Assert.Equal(new Point(1, 19), calendar.OverCoordinates);
                 Assert.False(calendar.SelectedApptExists());
+
+                // Columns are as wide as drawn, left of the scrollbar.
+                int column = (calendar.Width - calendar.Controls[0].Width - calendar.HourLabelWidth) / 2;
+                calendar.ClickAt(calendar.HourLabelWidth + column + 1, 50);
+                Assert.Equal(new Point(1, 18), calendar.OverCoordinates);
+
+                // Scrolled to the bottom, a click below 24:00 hits no cell.
+                for (int i = 0; i < 50; i++)
+                    calendar.WheelDown();
+                calendar.ClickAt(250, 295);
+                Assert.Equal(new Point(1, 18), calendar.OverCoordinates);
+
+                // A larger offset leaves the view as far down as the new Maximum allows.
+                calendar.ScrollMaxOffset = 300;
+                calendar.ClickAt(250, 0);
+                Assert.Equal(new Point(1, 12), calendar.OverCoordinates);
             }
         }
 

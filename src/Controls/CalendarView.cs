@@ -291,25 +291,29 @@ namespace caldeLor.Controls
 
             // If the mouse was clicked inside the visible area,
             // calculate where the box should go and redraw!
-            if (rect.Contains(e.X, e.Y))
+            // Clicks past 24:00 or right of the last column hit no cell.
+            Point coordinates = this.GetCoordinate(e.X, e.Y);
+            if (rect.Contains(e.X, e.Y) && coordinates.X <= Appts.Appointments.GetUpperBound(0)
+                && coordinates.Y <= Appts.Appointments.GetUpperBound(1))
             {
                 m_boxSelected = true;
                 // The clicked cell becomes both the highlighted box and the selected appointment.
-                m_Coordinates = this.GetCoordinate(e.X, e.Y);
+                m_Coordinates = coordinates;
                 Appts.SelectedAppt = Appts.Appointments[m_Coordinates.X, m_Coordinates.Y];
                 Invalidate();
             }
         }
 
         /// <summary>
-        /// Maps client pixels to (day column, row). Each column is (Width - HourLabelWidth) /
-        /// DaysToShow wide, and rows are counted from the scrolled content top. With Width 440,
-        /// label width 40 and 2 days, x 250 gives column 1. With y 50, scroll 288, header 0 and
-        /// rows of 18, the sum is 338, so row 18, which is 09:00.
+        /// Maps client pixels to (day column, row). Each column is (Width - scrollbar width -
+        /// HourLabelWidth) / DaysToShow wide, as drawn, and rows are counted from the scrolled
+        /// content top. With Width 457, a scrollbar 17 wide, label width 40 and 2 days, x 250
+        /// gives column 1. With y 50, scroll 288, header 0 and rows of 18, the sum is 338, so row
+        /// 18, which is 09:00.
         /// </summary>
         private Point GetCoordinate(int x, int y)
         {
-            int numOfColumns = (Width - this.HourLabelWidth) / m_DaysToShow;
+            int numOfColumns = (Width - scrollbar.Width - this.HourLabelWidth) / m_DaysToShow;
 
             int xColumn = 0;
             int yColumn = 0;
@@ -423,9 +427,9 @@ namespace caldeLor.Controls
             // Uses Height as it is when this runs. With rows of 18, offset 192 and Height 300,
             // Maximum is 46 * 18 - 300 - 192 = 336.
             scrollbar.Maximum = (46 * HalfHourHeight) - Height - m_scrollMaxOffset;
-            // Puts DayStart at the top, so 8 * 18 * 2 = 288. ScrollBar.Value must lie between
-            // Minimum and Maximum, so this product has to fit under the Maximum above.
-            scrollbar.Value = DayStart * HalfHourHeight * 2;
+            // Puts DayStart at the top, so 8 * 18 * 2 = 288, or as far down as Maximum allows,
+            // since ScrollBar.Value must lie between Minimum and Maximum.
+            scrollbar.Value = Math.Min(DayStart * HalfHourHeight * 2, scrollbar.Maximum);
 		}
 		
 		private void NumOfDaysChanged()
@@ -532,24 +536,25 @@ namespace caldeLor.Controls
 
 			Rectangle drawRect = rect;
 			int xFirstCell = drawRect.X;
-			// Headers count from today. Excluding a weekend day changes only the label text;
+			// Headers count from today, or the first day after it that is not excluded. Excluding
+			// a weekend day changes only the label text;
 			// appointment columns stay indexed by position.
 			DateTime d = DateTime.Now;
 
 			// Draw headers for each day.
 			for (int i = 0; i < m_DaysToShow; i++)
 			{
-				drawRect.X = xFirstCell + i * numOfColumns;
-				drawRect.Width = numOfColumns;
-				DrawHeader(g, drawRect, d.DayOfWeek.ToString());
-				d = d.AddDays(1);
-
-				// Check if we are to ignore the weekend.
+				// Check if we are to ignore the weekend, today included.
 				if (m_ExcludeSaturday && d.DayOfWeek == DayOfWeek.Saturday)
 					d = d.AddDays(1);
 
 				if (m_ExcludeSunday && d.DayOfWeek == DayOfWeek.Sunday)
 					d = d.AddDays(1);
+
+				drawRect.X = xFirstCell + i * numOfColumns;
+				drawRect.Width = numOfColumns;
+				DrawHeader(g, drawRect, d.DayOfWeek.ToString());
+				d = d.AddDays(1);
 			}
 		}
 
@@ -599,6 +604,8 @@ namespace caldeLor.Controls
 					}
 				}
 			}
+			sb.Dispose();
+			strFormat.Dispose();
 		}
 
         private void DrawSelectionBox(Graphics g)
@@ -720,6 +727,9 @@ namespace caldeLor.Controls
             for (int i = 0; i < m_DaysToShow; i++)
                 g.DrawLine(pen, rect.X + i * ((rect.Width - this.HourLabelWidth) / m_DaysToShow), rect.Top,
                     rect.X + i * ((rect.Width - this.HourLabelWidth) / m_DaysToShow), rect.Bottom + scrollbar.Value);
+
+            pen.Dispose();
+            penLight.Dispose();
 		}
 
 		/*
@@ -736,6 +746,8 @@ namespace caldeLor.Controls
 
                 SolidBrush sb = new SolidBrush(Color.Black);
                 g.DrawString(HeaderStr, font, sb, rect, format);
+                sb.Dispose();
+                format.Dispose();
             }
 
             // Draw line between vertices.
