@@ -176,6 +176,8 @@ namespace caldeLor.Tests
                 wizard.BeforeSwitchPages += cancel;
                 wizard.Next();
                 AssertShown(wizard, 0);
+                wizard.Nodes[1].TreeView.SelectedNode = wizard.Nodes[1];
+                AssertShown(wizard, 0);
                 Assert.Equal(-1, after);
 
                 wizard.BeforeSwitchPages -= cancel;
@@ -192,7 +194,7 @@ namespace caldeLor.Tests
             TreePages wizard = new TreePages();
             Page(wizard, WizardPageStyle.Standard);
             Page(wizard, WizardPageStyle.Finish);
-            using (Show(wizard, new Size(592, 376)))
+            using (Form form = Show(wizard, new Size(592, 376)))
             {
                 bool help = false;
                 wizard.Help += (sender, e) => help = true;
@@ -203,6 +205,13 @@ namespace caldeLor.Tests
                 Assert.Equal("Cancel", wizard.CancelText);
                 wizard.Next();
                 Assert.Equal("Finish", wizard.CancelText);
+                // A Finish handler's veto keeps the form open.
+                wizard.Finish += (sender, e) => e.Cancel = true;
+                Button finish = (Button)wizard.Controls["buttonCancel"];
+                finish.Visible = true;
+                finish.PerformClick();
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                Assert.True(form.Visible);
                 wizard.Back();
                 Assert.Equal("Cancel", wizard.CancelText);
             }

@@ -112,7 +112,10 @@ namespace caldeLor.Controls
 			// SelectActiveFrame changes the page that the shared Image object exposes, so callers
 			// reading Image afterwards see this page too.
 			img.SelectActiveFrame(d,_CurrentPage);
+			// The last page's thumbnail is disposed once the new one is shown.
+			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
+			old.Dispose();
 		}
 
 		private void btnPrev_Click(object sender, System.EventArgs e)
@@ -121,7 +124,9 @@ namespace caldeLor.Controls
 			if(_CurrentPage == 0) backButtons(false);
 			if(_PageCount > 1) forwardButtons(true);
 			img.SelectActiveFrame(d,_CurrentPage);
+			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
+			old.Dispose();
 		}
 
 		private void btnNext_Click(object sender, System.EventArgs e)
@@ -131,7 +136,9 @@ namespace caldeLor.Controls
 			if(_CurrentPage == _PageCount-1) forwardButtons(false);
 			backButtons(true);
 			img.SelectActiveFrame(d,_CurrentPage);
+			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
+			old.Dispose();
 		}
 
 		private void btnLast_Click(object sender, System.EventArgs e)
@@ -141,7 +148,9 @@ namespace caldeLor.Controls
 			backButtons(true);
 			forwardButtons(false);
 			img.SelectActiveFrame(d,_CurrentPage);
+			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
+			old.Dispose();
 		}
 
 		#endregion " Page Navigation "

@@ -827,7 +827,13 @@ namespace caldeLor.Controls
 			{
 				finishHandler(this, e);
 			}
-			if (!e.Cancel)
+			// As in OnCancel, DialogResult.None keeps the form open although the button carries
+			// DialogResult.OK.
+			if (e.Cancel)
+			{
+				ParentForm.DialogResult = DialogResult.None;
+			}
+			else
 			{
 				ParentForm.Close();
 			}
@@ -1022,8 +1028,8 @@ namespace caldeLor.Controls
 			try
 			{
 				// Tag is read as a page index; Convert.ToInt32 turns a null Tag into 0, and a
-				// non-numeric Tag is ignored.
-				this.ActivatePage(Convert.ToInt32(tv.SelectedNode.Tag));
+				// non-numeric Tag is ignored. SelectPage raises the switch events, as Next does.
+				this.SelectPage(Convert.ToInt32(tv.SelectedNode.Tag));
 
 			}
 			catch
