@@ -136,10 +136,10 @@ namespace caldeLor
 					byte[] fileContent = new byte[fileStream.Length];
 					try
 					{
-						// The length is cast to int, which limits this to files under 2 GB. A read
-						// may return fewer bytes than asked for, so it repeats until the end.
+						// The array's int length limits this to files under 2 GB. A read may return
+						// fewer bytes than asked for, so it repeats until the end.
 						int offset = 0, count;
-						while (offset < fileContent.Length && (count = fileStream.Read(fileContent, offset, (int)fileStream.Length - offset)) > 0)
+						while (offset < fileContent.Length && (count = fileStream.Read(fileContent, offset, fileContent.Length - offset)) > 0)
 							offset += count;
 					}
 					finally
