@@ -158,7 +158,7 @@ namespace caldeLor.Controls
             set { m_HourLabelWidth = value; }
         }
 
-        [DefaultValue((int)0)]
+        [DefaultValue(0)]
         public int HeaderHeight
         {
             get { return m_HeaderHeight; }
@@ -243,23 +243,23 @@ namespace caldeLor.Controls
 
 
             // Setup mouse stuff
-            MouseDown += new MouseEventHandler(DayView_MouseDown);
-            LostFocus += new EventHandler(DayView_LostFocus);
-            MouseWheel += new MouseEventHandler(DayView_MouseWheel);
-            MouseMove += new MouseEventHandler(DayView_MouseMove);
+            MouseDown += new MouseEventHandler(CalendarView_MouseDown);
+            LostFocus += new EventHandler(CalendarView_LostFocus);
+            MouseWheel += new MouseEventHandler(CalendarView_MouseWheel);
+            MouseMove += new MouseEventHandler(CalendarView_MouseMove);
 
 			// Initialize list of appointments with 48 half-hour rows per day shown.
             Appts = new ApptList(DaysToShow, 48);
         }
 
-        private void DayView_MouseMove(object sender, MouseEventArgs e)
+        private void CalendarView_MouseMove(object sender, MouseEventArgs e)
         {
             // Wheel events go to the focused control, so hovering takes focus and the wheel
             // scrolls without a click first.
             Focus();
         }
 
-        private void DayView_MouseWheel(object sender, MouseEventArgs e)
+        private void CalendarView_MouseWheel(object sender, MouseEventArgs e)
         {
             // Scroll up.
             if (e.Delta > 0)
@@ -279,11 +279,11 @@ namespace caldeLor.Controls
             Invalidate();
         }
 
-        private void DayView_LostFocus(object sender, EventArgs e)
+        private void CalendarView_LostFocus(object sender, EventArgs e)
         {
         }
 
-        private void DayView_MouseDown(object sender, MouseEventArgs e)
+        private void CalendarView_MouseDown(object sender, MouseEventArgs e)
         {
             // Create visible area.
 			Rectangle rect = new Rectangle(HourLabelWidth, HeaderHeight, Width - scrollbar.Width,
@@ -313,21 +313,20 @@ namespace caldeLor.Controls
         /// </summary>
         private Point GetCoordinate(int x, int y)
         {
-            int numOfColumns = (Width - scrollbar.Width - this.HourLabelWidth) / m_DaysToShow;
+            int columnWidth = (Width - scrollbar.Width - this.HourLabelWidth) / m_DaysToShow;
 
-            int xColumn = 0;
-            int yColumn = 0;
+            int column = 0;
+            int row = 0;
 
             // Find spot for x-coord.
-			while (x - this.HourLabelWidth >= (xColumn + 1) * numOfColumns)
-                xColumn++;
+			while (x - this.HourLabelWidth >= (column + 1) * columnWidth)
+                column++;
 
             // Find spot for y-coord.
-            while ((((y + scrollbar.Value) - HeaderHeight) >= (yColumn + 1) * HalfHourHeight))
-                yColumn++;
+            while ((((y + scrollbar.Value) - HeaderHeight) >= (row + 1) * HalfHourHeight))
+                row++;
 
-            Point point = new Point(xColumn, yColumn);
-            return point;
+            return new Point(column, row);
         }
         #endregion
 
@@ -365,16 +364,16 @@ namespace caldeLor.Controls
         {
             // Split string into the format 10:30 is [0] = 10, [1] = 30.
             string[] tokens;
-			int   iTime = 0;
+			int   iRow = 0;
 			int   iMinute = 0;
 
 			tokens = time.Split(new Char[] {':'});
 
             // A string without ':' or with non-numeric parts throws here. The hour must be 0..23
             // and Column below DaysToShow, since both go straight into the array index.
-            iTime = Convert.ToInt32(tokens[0]);
+            iRow = Convert.ToInt32(tokens[0]);
 			// Two rows per hour, so hour 16 becomes row 32 before the half-hour step.
-			iTime = iTime * 2;
+			iRow = iRow * 2;
 
 			iMinute = Convert.ToInt32(tokens[1]);
 
@@ -382,10 +381,10 @@ namespace caldeLor.Controls
                 return;
 
 			if (iMinute == 30)
-				iTime += 1;
+				iRow += 1;
 
-			Appts.Appointments[Column, iTime].Name = Name;
-			Appts.Appointments[Column, iTime].ID = ID;
+			Appts.Appointments[Column, iRow].Name = Name;
+			Appts.Appointments[Column, iRow].ID = ID;
 
 			Invalidate();
         }
@@ -435,7 +434,6 @@ namespace caldeLor.Controls
 		private void NumOfDaysChanged()
 		{
 			// Reinitialize list of appointments.
-			Appts = null;
 			Appts = new ApptList(m_DaysToShow, 48);
 		}
 		#endregion
@@ -462,20 +460,20 @@ namespace caldeLor.Controls
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
 			// Setup rect
-			Rectangle f = new Rectangle(0, 0, Width - scrollbar.Width, Height);
+			Rectangle bounds = new Rectangle(0, 0, Width - scrollbar.Width, Height);
 
 			// Draw hour labels
-			Rectangle clipRect = f;
+			Rectangle clipRect = bounds;
 			// Later steps paint over earlier ones, and each sets its own clip. The selection box
 			// comes before the appointments so names stay on top of it.
 			DrawHourLabels(e, clipRect);
 
 			// Draw hour fields (boxes)
-			clipRect = f;
+			clipRect = bounds;
 			DrawHourFields(e.Graphics, clipRect);
 
 			// Draw Headers for days.
-			clipRect = f;
+			clipRect = bounds;
 			DrawHeaderDays(e.Graphics, clipRect);
 
 			// Draw selection box if need be.
@@ -532,29 +530,29 @@ namespace caldeLor.Controls
 					brush.Dispose();
 			}
 
-			int numOfColumns = (rect.Width - HourLabelWidth) / m_DaysToShow;
+			int columnWidth = (rect.Width - HourLabelWidth) / m_DaysToShow;
 
 			Rectangle drawRect = rect;
 			int xFirstCell = drawRect.X;
 			// Headers count from today, or the first day after it that is not excluded. Excluding
 			// a weekend day changes only the label text;
 			// appointment columns stay indexed by position.
-			DateTime d = DateTime.Now;
+			DateTime day = DateTime.Now;
 
 			// Draw headers for each day.
 			for (int i = 0; i < m_DaysToShow; i++)
 			{
 				// Check if we are to ignore the weekend, today included.
-				if (m_ExcludeSaturday && d.DayOfWeek == DayOfWeek.Saturday)
-					d = d.AddDays(1);
+				if (m_ExcludeSaturday && day.DayOfWeek == DayOfWeek.Saturday)
+					day = day.AddDays(1);
 
-				if (m_ExcludeSunday && d.DayOfWeek == DayOfWeek.Sunday)
-					d = d.AddDays(1);
+				if (m_ExcludeSunday && day.DayOfWeek == DayOfWeek.Sunday)
+					day = day.AddDays(1);
 
-				drawRect.X = xFirstCell + i * numOfColumns;
-				drawRect.Width = numOfColumns;
-				DrawHeader(g, drawRect, d.DayOfWeek.ToString());
-				d = d.AddDays(1);
+				drawRect.X = xFirstCell + i * columnWidth;
+				drawRect.Width = columnWidth;
+				DrawHeader(g, drawRect, day.DayOfWeek.ToString());
+				day = day.AddDays(1);
 			}
 		}
 
@@ -570,13 +568,13 @@ namespace caldeLor.Controls
 											 Height - HeaderHeight);
 			g.SetClip(rect);
 
-			// Determine number of columns based on number of days
+			// Determine the width of each column from the number of days
 			// we are to show.
-			int numOfColumns = (Width - scrollbar.Width - this.HourLabelWidth) / m_DaysToShow;
+			int columnWidth = (Width - scrollbar.Width - this.HourLabelWidth) / m_DaysToShow;
 
 			// We first need to find which box we are to draw in. This will be calculated
 			// from the y-coordinate.
-			Rectangle drawRect = new Rectangle(1, 1, numOfColumns - 1, this.HalfHourHeight - 1);
+			Rectangle drawRect = new Rectangle(1, 1, columnWidth - 1, this.HalfHourHeight - 1);
 
 			// Create string format to center string in box.
 			StringFormat strFormat = new StringFormat();
@@ -594,7 +592,7 @@ namespace caldeLor.Controls
 					if (Appts.Appointments[x, y].ID > 0)
 					{
 						// Find X position to draw in.
-						drawRect.X = x * numOfColumns + this.HourLabelWidth;
+						drawRect.X = x * columnWidth + this.HourLabelWidth;
 
 						// Find which box to draw in based on y-coord.
 						drawRect.Y = y * this.HalfHourHeight + this.HeaderHeight - scrollbar.Value;
@@ -615,16 +613,16 @@ namespace caldeLor.Controls
                                             Height - HeaderHeight);
             g.SetClip(rect);
 
-            // Determine number of columns based on number of days
+            // Determine the width of each column from the number of days
             // we are to show.
-            int numOfColumns = (Width - scrollbar.Width - this.HourLabelWidth) / m_DaysToShow;
+            int columnWidth = (Width - scrollbar.Width - this.HourLabelWidth) / m_DaysToShow;
 
             // We first need to find which box we are to draw in. This will be calculated
             // from the y-coordinate.
             Rectangle drawRect = new Rectangle(this.HourLabelWidth + m_FieldIndent + 1,
                                                this.HeaderHeight + 1,
-                                               numOfColumns - 1, this.HalfHourHeight - 1);
-            drawRect.Offset(m_Coordinates.X * numOfColumns, 
+                                               columnWidth - 1, this.HalfHourHeight - 1);
+            drawRect.Offset(m_Coordinates.X * columnWidth, 
                             m_Coordinates.Y * this.HalfHourHeight - scrollbar.Value);
 
             // Draw box.
