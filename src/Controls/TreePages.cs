@@ -20,28 +20,24 @@ namespace caldeLor.Controls
 		internal class TreePagesDesigner : System.Windows.Forms.Design.ParentControlDesigner
 		{
 			private TreePages wizard;
-			private DesignerVerbCollection dvc = new DesignerVerbCollection();
+			private DesignerVerbCollection verbs = new DesignerVerbCollection();
 
 			public TreePagesDesigner()
 			{
 				// The "Select Page" verb lets a page be chosen by number from the designer's
 				// context menu.
-				dvc.Add(new DesignerVerb("Select Page", new EventHandler(SelectDesignPage)));
+				verbs.Add(new DesignerVerb("Select Page", new EventHandler(SelectDesignPage)));
 			}
 
 			public void SelectDesignPage(object sender, System.EventArgs e)
 			{
 				// The prompt opens at the control's screen position and defaults to page 0.
-				string iNumber = Interaction.InputBox("Enter Page Number?", "Select Page Number", "0", this.Control.PointToScreen(this.Control.Location).X, this.Control.PointToScreen(this.Control.Location).Y);
-				int n;
-				TreePages x;
+				string pageNumber = Interaction.InputBox("Enter Page Number?", "Select Page Number", "0", this.Control.PointToScreen(this.Control.Location).X, this.Control.PointToScreen(this.Control.Location).Y);
 				try
 				{
 					// Non-numeric input and out-of-range numbers are ignored by the empty catch,
 					// so nothing changes.
-					n = System.Convert.ToInt32(iNumber);
-					x = (TreePages)this.Control;
-					x.SelectPage(n);
+					((TreePages)this.Control).SelectPage(System.Convert.ToInt32(pageNumber));
 
 				}
 				catch
@@ -52,31 +48,31 @@ namespace caldeLor.Controls
 
 			public override DesignerVerbCollection Verbs
 			{
-				get { return dvc; }
+				get { return verbs; }
 			}
 
 			/// <summary>
 			/// Hit-tests every node, depth first, against a point in tree client coordinates; a
 			/// node's Tag holds its page index.
 			/// </summary>
-			private void SelectNode(TreeNodeCollection _nodes, Point mousePos)
+			private void SelectNode(TreeNodeCollection nodes, Point mousePos)
 			{
-				foreach (TreeNode nd in _nodes)
+				foreach (TreeNode node in nodes)
 				{
 					// A node whose Tag does not convert to an int is skipped without stopping the
 					// search.
 					try
 					{
-						if (nd.Bounds.Contains(mousePos))
+						if (node.Bounds.Contains(mousePos))
 						{
-							wizard.ActivatePage(System.Convert.ToInt32(nd.Tag));
+							wizard.ActivatePage(System.Convert.ToInt32(node.Tag));
 						}
 						else
 						{
 							// Children are searched only when their parent was not hit.
-							if (nd.Nodes.Count > 0)
+							if (node.Nodes.Count > 0)
 							{
-								SelectNode(nd.Nodes, mousePos);
+								SelectNode(node.Nodes, mousePos);
 							}
 						}
 					}
@@ -99,10 +95,10 @@ namespace caldeLor.Controls
 					case 513: // WM_LBUTTONDOWN
 					case 515: // WM_LBUTTONDBLCLK
 						{
-							System.ComponentModel.Design.ISelectionService ss = (ISelectionService)GetService(typeof(ISelectionService));
-							if (ss.PrimarySelection is TreePages)
+							System.ComponentModel.Design.ISelectionService selectionService = (ISelectionService)GetService(typeof(ISelectionService));
+							if (selectionService.PrimarySelection is TreePages)
 							{
-								wizard = (TreePages)ss.PrimarySelection;
+								wizard = (TreePages)selectionService.PrimarySelection;
 								// extract the x-coordinate from the lParam
 								int x = (short)(unchecked((int)(long)msg.LParam) & 0xFFFF);
 								// extract the y-coordinate from the lParam
@@ -675,8 +671,7 @@ namespace caldeLor.Controls
 			{
 				return;
 			}
-			WizardPage	page	= pages[index];
-			ActivatePage(page);
+			ActivatePage(pages[index]);
 		}
 
 		/// <summary>
