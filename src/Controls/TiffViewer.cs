@@ -22,8 +22,8 @@ namespace caldeLor.Controls
 		//image object itself
 		private System.Drawing.Image img;
 
-		//to store image dimensions
-		private System.Drawing.Imaging.FrameDimension d;
+		//to store the image's frame dimension, along which its pages are counted
+		private System.Drawing.Imaging.FrameDimension frameDimension;
 
 		#endregion " Internal Variables"
 
@@ -111,7 +111,7 @@ namespace caldeLor.Controls
 			if(_PageCount > 1) forwardButtons(true);
 			// SelectActiveFrame changes the page that the shared Image object exposes, so callers
 			// reading Image afterwards see this page too.
-			img.SelectActiveFrame(d,_CurrentPage);
+			img.SelectActiveFrame(frameDimension,_CurrentPage);
 			// The last page's thumbnail is disposed once the new one is shown.
 			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
@@ -123,7 +123,7 @@ namespace caldeLor.Controls
 			if(_CurrentPage > 0) _CurrentPage --;
 			if(_CurrentPage == 0) backButtons(false);
 			if(_PageCount > 1) forwardButtons(true);
-			img.SelectActiveFrame(d,_CurrentPage);
+			img.SelectActiveFrame(frameDimension,_CurrentPage);
 			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
 			old.Dispose();
@@ -135,7 +135,7 @@ namespace caldeLor.Controls
 			if(_CurrentPage < _PageCount-1) _CurrentPage ++;
 			if(_CurrentPage == _PageCount-1) forwardButtons(false);
 			backButtons(true);
-			img.SelectActiveFrame(d,_CurrentPage);
+			img.SelectActiveFrame(frameDimension,_CurrentPage);
 			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
 			old.Dispose();
@@ -147,7 +147,7 @@ namespace caldeLor.Controls
 			_CurrentPage = _PageCount-1;
 			backButtons(true);
 			forwardButtons(false);
-			img.SelectActiveFrame(d,_CurrentPage);
+			img.SelectActiveFrame(frameDimension,_CurrentPage);
 			System.Drawing.Image old = pbox.Image;
             pbox.Image = img.GetThumbnailImage(pbox.Width, pbox.Height, null, IntPtr.Zero);
 			old.Dispose();
@@ -162,9 +162,8 @@ namespace caldeLor.Controls
 			{
 				// Frames are counted along the first dimension the image reports. For a multi-page
 				// TIFF each frame is one page.
-				Guid objGuid = img.FrameDimensionsList[0];
-				d = new System.Drawing.Imaging.FrameDimension(objGuid);
-				_PageCount = img.GetFrameCount(d);
+				frameDimension = new System.Drawing.Imaging.FrameDimension(img.FrameDimensionsList[0]);
+				_PageCount = img.GetFrameCount(frameDimension);
 				_CurrentPage = 0;
 				// Back buttons stay off on page 0. Forward buttons turn on only when a second page
 				// exists, so a single-page image leaves all four disabled.
