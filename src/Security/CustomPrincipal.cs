@@ -141,10 +141,10 @@ namespace caldeLor.Security {
           // "Sales:ViewOnly" gives role "Sales" with ViewOnly. Unknown level text, as in
           // "Sales:Edit", leaves the default UnlimitedModify. Text after a second colon is
           // ignored.
-          string[] TmpArray = roles[i].Split(new char[] { ':' });
+          string[] roleParts = roles[i].Split(new char[] { ':' });
           _roles[i] = new RoleInformation();
-          _roles[i].Role = TmpArray[0];
-          switch (TmpArray[1]) {
+          _roles[i].Role = roleParts[0];
+          switch (roleParts[1]) {
             case "ViewOnly":
               _roles[i].AccessLevel = RoleLevel.ViewOnly;
               break;
@@ -179,11 +179,11 @@ namespace caldeLor.Security {
       _roles = new RoleInformation[roles.Length];
       for (int i = 0; i < roles.Length; ++i) {
         if (roles[i].Contains(":")) {
-          string[] TmpArray = roles[i].Split(delimiter);
+          string[] roleParts = roles[i].Split(delimiter);
           _roles[i] = new RoleInformation();
-          _roles[i].Role = TmpArray[0];
+          _roles[i].Role = roleParts[0];
 
-          switch (TmpArray[1]) {
+          switch (roleParts[1]) {
             case "ViewOnly":
               _roles[i].AccessLevel = RoleLevel.ViewOnly;
               break;
@@ -238,19 +238,19 @@ namespace caldeLor.Security {
       // The last matching entry wins. "Sales:ViewOnly","Sales" gives UnlimitedModify, and the
       // reverse order gives ViewOnly. Asking for the Admin role itself returns that entry's own
       // level, not the override.
-      RoleLevel mRoleLevel = RoleLevel.NoAccess;
+      RoleLevel roleLevel = RoleLevel.NoAccess;
 
       for (int i = 0; i < _roles.Length; ++i) {
 
         if (role == _roles[i].Role) {
-          mRoleLevel = _roles[i].AccessLevel;
+          roleLevel = _roles[i].AccessLevel;
         } else if (_AdminFullAccess && _roles[i].Role == _Admin) {
           // If the user is a member of "Admin role" and _AdminFullAccess is TRUE, then
           // they get unlimited access to everything. Short cut out of function!
           return RoleLevel.UnlimitedModify;
         }
       }
-      return mRoleLevel;
+      return roleLevel;
     }
   }
 

@@ -100,10 +100,10 @@ namespace caldeLor.Security {
         if (roles[i].Contains(":")) {
           // "Sales:LimitedModify" gives role "Sales" with LimitedModify. An unrecognised level
           // keeps UnlimitedModify, and anything after a second colon is dropped.
-          string[] TmpArray = roles[i].Split(new char[] { ':' });
+          string[] roleParts = roles[i].Split(new char[] { ':' });
           _roles[i] = new RoleInformation();
-          _roles[i].Role = TmpArray[0];
-          switch (TmpArray[1]) {
+          _roles[i].Role = roleParts[0];
+          switch (roleParts[1]) {
             case "ViewOnly":
               _roles[i].AccessLevel = RoleLevel.ViewOnly;
               break;
@@ -234,19 +234,19 @@ namespace caldeLor.Security {
       // When several entries match, the last one decides. "Ops","Ops:ViewOnly" yields ViewOnly.
       // Requesting the Admin role by name returns its stored level, because the first branch
       // matches before the override.
-      RoleLevel mRoleLevel = RoleLevel.NoAccess;
+      RoleLevel roleLevel = RoleLevel.NoAccess;
 
       for (int i = 0; i < _roles.Length; ++i) {
 
         if (role == _roles[i].Role) {
-          mRoleLevel = _roles[i].AccessLevel;
+          roleLevel = _roles[i].AccessLevel;
         } else if (_AdminFullAccess && _roles[i].Role == _Admin) {
           // If the user is a member of "Admin role" and _AdminFullAccess is TRUE, then
           // they get unlimited access to everything. Short cut out of function!
           return RoleLevel.UnlimitedModify;
         }
       }
-      return mRoleLevel;
+      return roleLevel;
     }
   }
 
